@@ -73,7 +73,7 @@ namespace SquirrelStash
                 {
                     return "";
                 }
-                return Messages.Unlicensed;
+                return Resources.Shell_UnlicensedMessage;
             }
         }
 
@@ -99,7 +99,7 @@ namespace SquirrelStash
                 {
                     this.disk.Dismount();
                     this.disk = null;
-                    return Messages.TrialLimitExceeded;
+                    return Resources.Shell_UnlicencedStashSizeExceeded;
                 }
                 // The media tree is built only after the license check passes, and the watcher
                 // starts after the tree exists, so change events always find a populated

@@ -90,8 +90,10 @@ namespace SquirrelConfigure {
             } else {
                 this.customStashSize.Maximum = new Decimal(1000);
                 // Small is checked by default but disabled without a licence, so the selection
-                // moves to custom, capped at 1000 MB.
+                // moves to custom, capped at 1000 MB. Selecting it does not check it on every
+                // platform, so it is checked as well.
                 this.customStashSizeRadio.Select();
+                this.customStashSizeRadio.Checked = true;
             }
             // Clears the designer's placeholder item so only currently free letters are offered.
             this.driveLetterComboBox.Items.Clear();

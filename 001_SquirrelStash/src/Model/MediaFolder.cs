@@ -311,8 +311,7 @@ namespace SquirrelStash.Model
             this.Path = newPath;
             this.Name = PathRoutines.NameFromPath(newPath);
 
-            // Recomputes only this folder's own full path; descendants keep full path strings that
-            // use the old name.
+            // Recomputes this folder's own full path; the store renames the items below it.
             UpdateValues();
             
             ThumbnailImage = null;

@@ -239,10 +239,14 @@ namespace SquirrelStash.Model
                 if (this.identifiers.ContainsKey(fullName))
                 {
                     MediaItem mi = this.identifiers[fullName];
-                    // Removing a folder detaches its children from the tree, but their path keys
-                    // stay in the map.
+                    // Removing a folder detaches its children from the tree; their path keys go
+                    // with it.
                     mi.Remove();
                     this.identifiers.Remove(fullName);
+                    foreach (string key in KeysBelow(fullName))
+                    {
+                        this.identifiers.Remove(key);
+                    }
                 }
             }
         }
@@ -265,15 +269,38 @@ namespace SquirrelStash.Model
                 if (this.identifiers.ContainsKey(oldName))
                 {
                     MediaItem mi = this.identifiers[oldName];
-                    // Only the renamed item's own key changes; for a folder, the keys of
-                    // descendants still use the old prefix.
+                    // For a folder, the items below it are renamed and re-keyed too, parents
+                    // before their children so that full path names are built in order.
                     mi.Rename(oldName, newName);
 
                    MediaItem val = this.identifiers[oldName];
                     this.identifiers.Remove(oldName);
                     this.identifiers.Add(newName, val);
+                    foreach (string key in KeysBelow(oldName))
+                    {
+                        MediaItem child = this.identifiers[key];
+                        child.Rename(key, newName + key.Substring(oldName.Length));
+                        this.identifiers.Remove(key);
+                        this.identifiers.Add(child.Path, child);
+                    }
                 }
             }
+        }
+        /// <summary>
+        /// The keys of the items below a folder, in order, so each folder comes before its items.
+        /// </summary>
+        private List<string> KeysBelow(string folderKey)
+        {
+            List<string> keys = new List<string>();
+            foreach (string key in this.identifiers.Keys)
+            {
+                if (key.StartsWith(folderKey + System.IO.Path.DirectorySeparatorChar))
+                {
+                    keys.Add(key);
+                }
+            }
+            keys.Sort(StringComparer.Ordinal);
+            return keys;
         }
         #endregion
 
