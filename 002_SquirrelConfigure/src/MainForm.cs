@@ -135,7 +135,6 @@ namespace SquirrelConfigure {
             // 
             // closeButton
             // 
-            this.closeButton.DialogResult = global::System.Windows.Forms.DialogResult.Cancel;
             this.closeButton.Location = new global::System.Drawing.Point(302, 69);
             this.closeButton.Name = "closeButton";
             this.closeButton.Size = new global::System.Drawing.Size(75, 23);

@@ -79,12 +79,8 @@ namespace PrivateDiskDriver
                     }
                 }
             }
-            catch ( Exception ex )
+            catch ( Exception ex ) when ( ex is IOException || ex is UnauthorizedAccessException )
             {
-                if ( !( ex is IOException || ex is UnauthorizedAccessException ) )
-                {
-                    throw;
-                }
                 // A part-written image is not left behind.
                 if ( created )
                 {

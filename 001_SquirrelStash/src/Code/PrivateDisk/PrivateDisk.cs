@@ -110,10 +110,6 @@ namespace SquirrelStash.Code.PrivateDisk
         /// </summary>
         public void Format( IWin32Window owner, int options )
         {
-            if ( !this.IsMounted )
-            {
-                Check( DiskImageDriver.ErrorNotMounted );
-            }
             uint result = Shell.SHFormatDrive( owner.Handle, (uint) ( this.mountedDrive - 1 ), Shell.SHFMT_ID_DEFAULT, (uint) options );
             if ( result == Shell.SHFMT_CANCEL )
             {
