@@ -91,5 +91,20 @@ namespace SquirrelStash.Tests
             Stash.WaitFor(() => this.Has(this.InStash("Holiday", "sun.png")));
             Assert.Single(((MediaFolder) this.Store.GetItem(this.InStash("Holiday"))).Items);
         }
+
+        [Fact]
+        public void AFolderMovedInBringsTheFilesAndFoldersItHolds()
+        {
+            string outside = Path.Combine(this.stash.Folder, "Trip");
+            Directory.CreateDirectory(Path.Combine(outside, "Beach"));
+            File.WriteAllText(Path.Combine(outside, "sun.png"), "");
+            File.WriteAllText(Path.Combine(outside, "Beach", "waves.mp3"), "");
+
+            Directory.Move(outside, this.InStash("Trip"));
+            Stash.WaitFor(() => this.Has(this.InStash("Trip")));
+            Assert.True(this.Has(this.InStash("Trip", "sun.png")));
+            MediaFolder beach = (MediaFolder) this.Store.GetItem(this.InStash("Trip", "Beach"));
+            Assert.Contains(this.Store.GetItem(this.InStash("Trip", "Beach", "waves.mp3")), beach.Items.Cast<MediaItem>());
+        }
     }
 }

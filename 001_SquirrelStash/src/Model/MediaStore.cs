@@ -190,16 +190,16 @@ namespace SquirrelStash.Model
                 lock (this.identifiers)
                 {
                     // Creations whose parent is not registered, for example inside ss_images or in
-                    // an ignored folder, are silently dropped.
+                    // an ignored folder, are silently dropped, and so are those the scan of a new
+                    // folder has already registered.
                     if (this.identifiers.ContainsKey(parentPath) 
-                        && this.identifiers[parentPath] is MediaFolder)
+                        && this.identifiers[parentPath] is MediaFolder
+                        && !this.identifiers.ContainsKey(fullName))
                     {
                         MediaFolder parentFolder = (MediaFolder)this.identifiers[parentPath];
-                        MediaFolder subFolder = new MediaFolder(this, 
-                            parentFolder, fullName);
-                        parentFolder.AddItem(subFolder);
-
-                        this.identifiers.Add(subFolder.Path, subFolder);
+                        // A folder moved or copied in may already hold files and folders, so it
+                        // is scanned as the tree was.
+                        BuildDirectoryTree(new System.IO.DirectoryInfo(fullName), parentFolder);
                     }
                 }
             }
@@ -213,14 +213,14 @@ namespace SquirrelStash.Model
                     lock (this.identifiers)
                     {
                         if (this.identifiers.ContainsKey(parentPath)
-                        && this.identifiers[parentPath] is MediaFolder)
+                        && this.identifiers[parentPath] is MediaFolder
+                        && !this.identifiers.ContainsKey(fullName))
                         {
                             MediaFolder parentFolder = (MediaFolder)this.identifiers[parentPath];
                             MediaFile file = SquirrelStash.Code.Model.MediaFileFactory.Create
                                 (this, parentFolder, fullName, type);
                             parentFolder.AddItem(file);
 
-                            // Add throws if the same creation is reported twice.
                             this.identifiers.Add(fullName, file);
                         }
                     }
@@ -283,6 +283,12 @@ namespace SquirrelStash.Model
                         this.identifiers.Remove(key);
                         this.identifiers.Add(child.Path, child);
                     }
+                }
+                else
+                {
+                    // An unregistered old name, such as a temporary file's of unknown type, is
+                    // taken as a creation under the new name.
+                    OnCreated(newName);
                 }
             }
         }
