@@ -231,6 +231,8 @@ namespace SquirrelConfigure {
                 // The progress dialog creates the disk image; if it is cancelled there is no disk
                 // to clean up.
                 Boolean cancelled = progressForm.ShowDialog(this) == DialogResult.Cancel;
+                // A dialog is not disposed when it closes; its created disk stays readable.
+                progressForm.Dispose();
                 if (!cancelled) {
                     PrivateDisk disk = progressForm.Disk;
                     if (MessageBox.Show("Stash succesfully created. Click OK to format.", "Format Stash", MessageBoxButtons.OKCancel) == DialogResult.Cancel) {
@@ -263,9 +265,10 @@ namespace SquirrelConfigure {
                                 disk.Delete(this.stashPasswordText.Text);
                                 cancelled = true;
                             } else {
-                                // Any other format failure reaches the outer handler, which shows
-                                // the message and keeps the dialog open with the image left in
-                                // place.
+                                // Any other format failure dismounts the disk and reaches the
+                                // outer handler, which shows the message and keeps the dialog open
+                                // with the image left in place.
+                                disk.Dismount();
                                 throw new ApplicationException("Failed to format drive.", formatException);
                             }
                         }
