@@ -283,10 +283,10 @@ namespace SquirrelStash.Model
 
         public override void Remove()
         {
-            RemoveItemLocal();
+            RemoveLocal();
         }
 
-        private void RemoveItemLocal()
+        private void RemoveLocal()
         {
             lock (this.identifiers)
             {
@@ -303,10 +303,10 @@ namespace SquirrelStash.Model
 
         public override void Rename( string oldPath, string newPath )
         {
-            RenameP(oldPath, newPath);
+            RenameLocal(oldPath, newPath);
         }
 
-        public void RenameP(string oldPath, string newPath)
+        public void RenameLocal(string oldPath, string newPath)
         {
             this.Path = newPath;
             this.Name = PathRoutines.NameFromPath(newPath);
@@ -323,10 +323,10 @@ namespace SquirrelStash.Model
 
         public void RenameChild(MediaItem item, string oldPath)
         {
-            RenameChildP(item, oldPath);
+            RenameChildLocal(item, oldPath);
         }
 
-        public void RenameChildP(MediaItem item, string oldPath)
+        public void RenameChildLocal(MediaItem item, string oldPath)
         {
             lock (this.identifiers)
             {
