@@ -53,7 +53,7 @@ namespace SquirrelStash.Model
             // gallery.
             watcher.Created += delegate(object sender, System.IO.FileSystemEventArgs e)
             {
-                if (!e.FullPath.Contains("ss_images"))
+                if (!e.FullPath.Contains(Thumbnails.ImageFolderName))
                 {
                     Microsoft.MediaCenter.UI.Application.DeferredInvoke(OnCreated, e.FullPath);
                 }
@@ -115,7 +115,7 @@ namespace SquirrelStash.Model
                     {
                         // Thumbnail folders are left out of the tree, matching the watcher
                         // filters.
-                        if (!subDir.Name.Equals("ss_images"))
+                        if (!subDir.Name.Equals(Thumbnails.ImageFolderName))
                         {
                             BuildDirectoryTree(subDir, result);
                         }
@@ -146,7 +146,7 @@ namespace SquirrelStash.Model
         private void OnDeleted(object source, System.IO.FileSystemEventArgs e)
         {
             // Ignore the deletion of our own folder
-            if (!e.FullPath.Contains("ss_images"))
+            if (!e.FullPath.Contains(Thumbnails.ImageFolderName))
             {
                 Microsoft.MediaCenter.UI.Application.DeferredInvoke(OnDeleted, e.FullPath);
             }
@@ -155,7 +155,7 @@ namespace SquirrelStash.Model
         private void OnChanged(object source, System.IO.FileSystemEventArgs e)
         {
             // Ignore generation of images
-            if (!e.FullPath.Contains("ss_images"))
+            if (!e.FullPath.Contains(Thumbnails.ImageFolderName))
             {
                 // Any change event outside ss_images throws on the watcher's thread.
                 throw new Exception("The method or operation is not implemented.");
@@ -165,14 +165,13 @@ namespace SquirrelStash.Model
         private void OnRenamed(object source, System.IO.RenamedEventArgs e)
         {
             // Ignore generation of images
-            if (!e.FullPath.Contains("ss_images"))
+            if (!e.FullPath.Contains(Thumbnails.ImageFolderName))
             {
-                DeferredHandler handler = OnRenamed;
                 object[] args = new object[2];
                 args[0] = e.OldFullPath;
                 args[1] = e.FullPath;
 
-                Microsoft.MediaCenter.UI.Application.DeferredInvoke(handler, args);
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(OnRenamed, args);
             }
         }
 
@@ -182,7 +181,7 @@ namespace SquirrelStash.Model
             // We're interested in both files and directories, and windows will give us back different slashes between the two
             bool isDirectory = System.IO.Directory.Exists(fullName);
 
-            if (isDirectory == true)
+            if (isDirectory)
             {
                 // Attach to parent folder
                 string parentPath = PathRoutines.RemoveLastPathComponent(fullName);
@@ -273,9 +272,8 @@ namespace SquirrelStash.Model
                     // before their children so that full path names are built in order.
                     mi.Rename(oldName, newName);
 
-                   MediaItem val = this.identifiers[oldName];
                     this.identifiers.Remove(oldName);
-                    this.identifiers.Add(newName, val);
+                    this.identifiers.Add(newName, mi);
                     foreach (string key in KeysBelow(oldName))
                     {
                         MediaItem child = this.identifiers[key];
